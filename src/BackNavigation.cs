@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BackNavigation : MonoBehaviour
+{
+    public void GoToPreviousMenu()
+    {
+        MenuNavigation.Instance.NavigateBack();
+    }
+}

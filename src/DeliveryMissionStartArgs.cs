@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class DeliveryMissionStartArgs
+{
+    public int MissionId { get; set; }
+
+    public string MissionName { get; set; }
+
+    public Transform StartingLine { get; set; }
+
+    public int TimeAvailableInSeconds { get; set; }
+
+    public GameObject PrefabToPlaceOnCar { get; set; }
+
+    public Transform MissionPosition { get; set; }
+}

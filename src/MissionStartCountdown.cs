@@ -1,0 +1,65 @@
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+
+public class MissionStartCountdown : MonoBehaviour
+{
+
+    public TextMeshProUGUI countdownTMP;
+    public Animator textAnimator;
+    public delegate void CountdownOver();
+    public static event CountdownOver ONCountdownOver;
+    void Awake()
+    {
+        // Hidden until a mission start or retry triggers the countdown.
+        countdownTMP.gameObject.SetActive(false);
+        // Each mission type raises its own start event, so each needs its own subscription; the
+        // lambdas cannot be removed later.
+        DeliveryMission.OnMissionStart += (DeliveryMissionStartArgs _args) => StartCountdown();
+        ParkourMission.OnMissionStart += (ParkourMissionStartArgs _args) => StartCountdown();
+        DriftMission.OnMissionStart += (DriftMissionStartArgs _args) => StartCountdown();
+        Mission.OnRetryMission += () => StartCountdown();
+    }
+
+    private void OnDestroy()
+    {
+        // Clears the static event so subscribers from this scene do not carry over after this
+        // object is destroyed.
+        ONCountdownOver = null;
+    }
+
+
+    void StartCountdown()
+    {
+        GetComponent<AudioSource>().Play();
+        // Player input stays locked for the three one-second counts and returns exactly at "GO!".
+        RCC_SceneManager.Instance.activePlayerVehicle.canControl = false;
+        countdownTMP.gameObject.SetActive(true);
+        StartCoroutine(Countdown());
+    }
+
+    /// <summary>
+    /// Runs about four seconds: three counts, then "GO!" stays visible one more second before
+    /// hiding.
+    /// </summary>
+    IEnumerator Countdown()
+    {
+        countdownTMP.text = "3";
+        textAnimator.Play("mission_start_countdown");
+        yield return new WaitForSeconds(1f);
+        countdownTMP.text = "2";
+        textAnimator.Play("mission_start_countdown");
+        yield return new WaitForSeconds(1f);
+        countdownTMP.text = "1";
+        textAnimator.Play("mission_start_countdown");
+        yield return new WaitForSeconds(1f);
+        countdownTMP.text = "GO!";
+        textAnimator.Play("mission_start_countdown");
+        RCC_SceneManager.Instance.activePlayerVehicle.canControl= true;
+        // Listeners fire at "GO!", together with control returning, not when the text hides.
+        ONCountdownOver?.Invoke();
+        yield return new WaitForSeconds(1f);
+        countdownTMP.gameObject.SetActive(false);
+    }
+}

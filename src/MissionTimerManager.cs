@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// Stores the time from whichever mission started and starts the timer only after the start
+/// countdown is over.
+/// </summary>
+public class MissionTimerManager : MonoBehaviour
+{
+    public MissionTimer missionTimer;
+
+    int timeInSeconds;
+
+    void Awake()
+    {
+        DeliveryMission.OnMissionStart +=
+            (DeliveryMissionStartArgs args) => SetTime(args.TimeAvailableInSeconds);
+
+        DriftMission.OnMissionStart +=
+            (DriftMissionStartArgs args) => SetTime(args.AvailableTimeInSeconds);
+
+        ParkourMission.OnMissionStart +=
+            (ParkourMissionStartArgs args) => SetTime(args.TimeAvailableInSeconds);
+
+        Mission.OnMissionSuccess += MissionSuccess;
+
+        Mission.OnRetryMission += Retry;
+
+        Mission.OnMissionExit += () => missionTimer.Hide();
+
+        // Starts from the stored time, so SetTime must have run for this mission before the
+        // countdown ends.
+        MissionStartCountdown.ONCountdownOver += () => StartTimer(timeInSeconds);
+    }
+
+    void Retry()
+    {
+        missionTimer.StopTimer();
+        // Keeps the same stored time, so a retry restarts with the full mission duration once the
+        // countdown ends again.
+        SetTime(timeInSeconds);
+    }
+
+    void SetTime(int seconds)
+    {
+        timeInSeconds = seconds;
+    }
+
+    void StartTimer(int seconds)
+    {
+        missionTimer.StartTimer(timeInSeconds);
+    }
+
+    void MissionSuccess(int rewardAmount)
+    {
+        missionTimer.StopTimer();
+    }
+}
