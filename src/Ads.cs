@@ -111,6 +111,7 @@ public class Ads : MonoBehaviour
         if (Advertisement.IsReady(adId))
         {
             Advertisement.Show(adId, options);
+            StartCoroutine(WaitForAd());
         }
     }
 

@@ -59,9 +59,9 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
                                                                 eventCamera,
                                                                 out localPos);
 
-        // Image's (0,0) is located on the bottem left, while localPos (0,0) is at the middle, hence the +1
-        Vector2 normalizedlocalPos = new Vector2(1 + localPos.x / _image.rectTransform.rect.width,
-                                                 1 + localPos.y / _image.rectTransform.rect.height);
+        // Image's (0,0) is located on the bottem left, while localPos (0,0) is at the middle, hence the +0.5
+        Vector2 normalizedlocalPos = new Vector2(0.5f + localPos.x / _image.rectTransform.rect.width,
+                                                 0.5f + localPos.y / _image.rectTransform.rect.height);
 
         // Maps into the sprite's own rect so this also works for sprites packed into an atlas.
         Vector2 mappedPosition = new Vector2(_image.sprite.rect.x + (normalizedlocalPos.x * _image.sprite.rect.width),

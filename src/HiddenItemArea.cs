@@ -32,7 +32,7 @@ public class HiddenItemArea : MonoBehaviour
 
     private void Awake()
     {
-
+        OnItemFound += () => wheelsFoundUI.SetActive(true);
     }
     
     private void OnDestroy()

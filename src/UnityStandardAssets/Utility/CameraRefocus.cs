@@ -60,6 +60,8 @@ namespace UnityStandardAssets.Utility
 
 
         public Camera Camera;
+        public Vector3 Lookatpoint;
+        private Vector3 m_OrigCameraPos;
         private bool m_Refocus;
         public Transform Parent;
     }

@@ -6,6 +6,7 @@ namespace UnityStandardAssets.Utility
     {
 
         public Transform target;
+        [SerializeField] private Vector3 offset;
 
 
         public FollowTarget()
