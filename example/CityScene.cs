@@ -33,10 +33,11 @@ public class CityScene
     {
         root.SetActive(false);
         prefabs.SetActive(false);
-        saveSystem = Add<SaveSystem>("SaveSystem");
-        ads = Add<Ads>("Ads");
+        // The objects kept across scene loads are roots of their own, activated with the scene.
+        saveSystem = Child("SaveSystem", null, false).AddComponent<SaveSystem>();
+        ads = Child("Ads", null, false).AddComponent<Ads>();
         ads.adFrequencyInSeconds = 60;
-        wheelsInventory = Add<WheelsInventory>("WheelsInventory");
+        wheelsInventory = Child("WheelsInventory", null, false).AddComponent<WheelsInventory>();
         var wheels = ScriptableObject.CreateInstance<WheelBase>();
         wheels.wheelId = 1;
         Set(wheelsInventory, "wheelsMaterial", wheelsMaterial);
@@ -121,6 +122,7 @@ public class CityScene
 
     public void Play()
     {
+        foreach (var kept in new Component[] { saveSystem, ads, wheelsInventory }) kept.gameObject.SetActive(true);
         root.SetActive(true);
         EngineLoop.Step();
     }

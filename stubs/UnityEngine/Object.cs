@@ -26,8 +26,12 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
-        public static void DontDestroyOnLoad(Object target) =>
-            ((target as GameObject) ?? ((Component)target).gameObject).transform.root.gameObject.keep = true;
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = (target as GameObject) ?? ((Component)target).gameObject;
+            if (go.transform.parent == null) go.keep = true;
+            else Debug.Log("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+        }
 
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
