@@ -33,15 +33,15 @@ namespace UnityEngine
             else Debug.Log("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Instantiate(original, null, c => { c.position = position; c.rotation = rotation; });
+            Clone(original, null, c => { c.position = position; c.rotation = rotation; });
 
         /// <summary>
         /// A deep copy of the original's hierarchy; references between its objects point at the copies.
         /// </summary>
-        public static T Instantiate<T>(T original, Transform parent, Action<Transform> place = null) where T : Object
+        static T Clone<T>(T original, Transform parent, Action<Transform> place) where T : Object
         {
             var source = (original as GameObject) ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -62,8 +62,6 @@ namespace UnityEngine
             EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
 
         internal Object CloneShallow() => (Object)MemberwiseClone();
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
