@@ -57,6 +57,7 @@ public abstract class Mission : MonoBehaviour
         MissionRewardScreen.OnContinue += ExitIfRunning;
         MissionFailedScreen.OnRetry += RetryIfRunning;
         MissionFailedScreen.OnExit += ExitIfRunning;
+        MissionStartCountdown.ONCountdownOver += ShowFirstCheckpoint;
     }
 
     private void OnTriggerEnter(Collider car)
@@ -167,14 +168,23 @@ public abstract class Mission : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the checkpoints with only the first one active.
+    /// Hides every checkpoint until the countdown is over, so none is crossed before the car is on
+    /// the starting line.
     /// </summary>
     private void ResetCheckpoints()
     {
         checkpointsContainer.SetActive(true);
-        for (int i = 0; i < checkpoints.Count; i++)
+        foreach (var checkpoint in checkpoints)
         {
-            checkpoints[i].SetActive(i == 0);
+            checkpoint.SetActive(false);
+        }
+    }
+
+    private void ShowFirstCheckpoint()
+    {
+        if (running)
+        {
+            checkpoints[0].SetActive(true);
         }
     }
 }
