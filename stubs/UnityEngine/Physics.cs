@@ -79,7 +79,7 @@ namespace UnityEngine
             var triggers = Boxes().Where(c => c.isTrigger).ToArray();
             inside.RemoveAll(p => !p.body || !triggers.Contains(p.trigger));
             foreach (var body in bodies)
-                foreach (var trigger in triggers.Where(t => t.transform.root != body.transform.root))
+                foreach (var trigger in triggers.Where(t => t.GetComponentInParent<Rigidbody>() != body))
                 {
                     var other = body.GetComponent<Collider>();
                     if (other == null || !body || !trigger) continue;
