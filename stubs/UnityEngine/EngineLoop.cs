@@ -45,7 +45,7 @@ namespace UnityEngine
 
         static void Each(string message, Func<MonoBehaviour, bool> when = null)
         {
-            foreach (var b in objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
                 if (b && b.enabled && b.gameObject.activeInHierarchy && (when == null || when(b))) Send(b, message);
         }
 

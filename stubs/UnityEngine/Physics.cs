@@ -68,12 +68,11 @@ namespace UnityEngine
     {
         static List<(Rigidbody body, BoxCollider trigger)> inside = new List<(Rigidbody, BoxCollider)>();
 
-        static IEnumerable<BoxCollider> Boxes() =>
-            EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToArray();
+        static IEnumerable<BoxCollider> Boxes() => Object.FindObjectsOfType<BoxCollider>().Where(c => c.enabled);
 
         internal static void Simulate(float deltaTime)
         {
-            var bodies = EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToArray();
+            var bodies = Object.FindObjectsOfType<Rigidbody>();
             foreach (var body in bodies) body.transform.position += body.velocity * deltaTime;
             var triggers = Boxes().Where(c => c.isTrigger).ToArray();
             inside.RemoveAll(p => !p.body || !triggers.Contains(p.trigger));
