@@ -16,9 +16,8 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
     {
         _image = GetComponent<Image>();
 
-        // Reads the sprite before the null check below, so an Image without a sprite fails here
-        // rather than reaching the readability warning.
-        Texture2D texture = _image.sprite.texture;
+        // An Image without a sprite has no texture and gets the error message below.
+        Texture2D texture = _image.sprite ? _image.sprite.texture : null;
         bool doTheExceptionsExist = false;
 
         if (texture != null)

@@ -25,18 +25,32 @@ public class CarTransformer : MonoBehaviour
         Mission.OnRetryMission += Retry;
         // Passing a reset point makes it the respawn target, so respawning returns the car to the
         // last point crossed.
-        ResetPoint.OnResetPointEnter += (Transform resetPointTransform) => lastResetPoint = resetPointTransform;
+        ResetPoint.OnResetPointEnter += ResetPointEnter;
         WaterCollision.OnRespawn += WaterCollision_OnFallingInWater;
-        PauseMenu.OnRespawn += () => PositionCar(lastResetPoint);
+        PauseMenu.OnRespawn += WaterCollision_OnFallingInWater;
     }
 
     /// <summary>
-    /// Only the spawn handler is unsubscribed; the static mission and UI events keep their
-    /// references to this object.
+    /// Every handler is unsubscribed, so the static mission and UI events keep no reference to this
+    /// object.
     /// </summary>
     void OnDestroy()
     {
         RCC_CarControllerV3.OnRCCPlayerSpawned -= CarSpawned;
+        DeliveryMission.OnMissionStart -= DeliveryMissionStart;
+        DeliveryMission.OnMissionExit -= DeliveryMissionExit;
+        ParkourMission.OnMissionStart -= ParkourMissionStart;
+        ParkourMission.OnMissionExit -= ParkourMissionExit;
+        DriftMission.OnMissionStart -= DriftMissionStart;
+        Mission.OnRetryMission -= Retry;
+        ResetPoint.OnResetPointEnter -= ResetPointEnter;
+        WaterCollision.OnRespawn -= WaterCollision_OnFallingInWater;
+        PauseMenu.OnRespawn -= WaterCollision_OnFallingInWater;
+    }
+
+    private void ResetPointEnter(Transform resetPointTransform)
+    {
+        lastResetPoint = resetPointTransform;
     }
 
     private void WaterCollision_OnFallingInWater()

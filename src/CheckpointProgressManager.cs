@@ -12,16 +12,39 @@ public class CheckpointProgressManager : MonoBehaviour
     void Awake()
     {
         // The event arguments are ignored; all three mission types simply show the same UI.
-        DeliveryMission.OnMissionStart += (DeliveryMissionStartArgs _args) => ShowCheckpointsUI();
-        DriftMission.OnMissionStart += (DriftMissionStartArgs _args) => ShowCheckpointsUI();
-        ParkourMission.OnMissionStart += (ParkourMissionStartArgs _args) => ShowCheckpointsUI();
+        DeliveryMission.OnMissionStart += DeliveryMissionStart;
+        DriftMission.OnMissionStart += DriftMissionStart;
+        ParkourMission.OnMissionStart += ParkourMissionStart;
         
         Mission.OnCheckpointUpdate += CheckpointUpdate;
         Mission.OnMissionSuccess += MissionSuccess;
         Mission.OnMissionFail += MissionFail;
         
-        Mission.OnRetryMission += () => ShowCheckpointsUI();
-        Mission.OnMissionExit += () => checkpointProgress.Hide();
+        Mission.OnRetryMission += ShowCheckpointsUI;
+        Mission.OnMissionExit += MissionExit;
+    }
+
+    void OnDestroy()
+    {
+        DeliveryMission.OnMissionStart -= DeliveryMissionStart;
+        DriftMission.OnMissionStart -= DriftMissionStart;
+        ParkourMission.OnMissionStart -= ParkourMissionStart;
+        Mission.OnCheckpointUpdate -= CheckpointUpdate;
+        Mission.OnMissionSuccess -= MissionSuccess;
+        Mission.OnMissionFail -= MissionFail;
+        Mission.OnRetryMission -= ShowCheckpointsUI;
+        Mission.OnMissionExit -= MissionExit;
+    }
+
+    private void DeliveryMissionStart(DeliveryMissionStartArgs _args) => ShowCheckpointsUI();
+
+    private void DriftMissionStart(DriftMissionStartArgs _args) => ShowCheckpointsUI();
+
+    private void ParkourMissionStart(ParkourMissionStartArgs _args) => ShowCheckpointsUI();
+
+    private void MissionExit()
+    {
+        checkpointProgress.Hide();
     }
 
     private void MissionFail()

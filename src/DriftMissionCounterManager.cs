@@ -18,9 +18,17 @@ public class DriftMissionCounterManager : MonoBehaviour
     void Awake()
     {
         DriftMission.OnMissionStart += DriftMissionStart;
-        DriftMission.OnRetryMission += () => totalDriftScore = 0;
+        DriftMission.OnRetryMission += DriftMissionRetry;
         DriftCounter.OnDriftStopped += DriftStopped;
         Mission.OnMissionExit += MissionExit;
+    }
+
+    void OnDestroy()
+    {
+        DriftMission.OnMissionStart -= DriftMissionStart;
+        DriftMission.OnRetryMission -= DriftMissionRetry;
+        DriftCounter.OnDriftStopped -= DriftStopped;
+        Mission.OnMissionExit -= MissionExit;
     }
 
     void Update()
@@ -38,6 +46,11 @@ public class DriftMissionCounterManager : MonoBehaviour
         requiredDriftScore = args.requiredDriftScore;
         driftScoreTMP.gameObject.SetActive(true);
         counting = true;
+    }
+
+    private void DriftMissionRetry()
+    {
+        totalDriftScore = 0;
     }
 
     private void DriftStopped(int meters)

@@ -156,6 +156,9 @@ public abstract class Mission : MonoBehaviour
 
     protected abstract void CheckpointEnter(GameObject checkpoint, Collider carCollider);
 
+    /// <summary>
+    /// Clears Mission's events and drops this mission's own handlers.
+    /// </summary>
     protected void ClearSubscribers()
     {
         OnMissionMarkerEnter = null;
@@ -165,6 +168,15 @@ public abstract class Mission : MonoBehaviour
         OnMissionExit = null;
         OnMissionFail = null;
         OnCheckpointUpdate = null;
+
+        Checkpoint.OnCheckpointEnter -= Checkpoint_OnCheckpointEnter;
+        PauseMenu.OnRetry -= RetryIfRunning;
+        PauseMenu.OnExitMission -= ExitIfRunning;
+        MissionTimer.OnTimeUp -= FailIfRunning;
+        MissionRewardScreen.OnContinue -= ExitIfRunning;
+        MissionFailedScreen.OnRetry -= RetryIfRunning;
+        MissionFailedScreen.OnExit -= ExitIfRunning;
+        MissionStartCountdown.ONCountdownOver -= ShowFirstCheckpoint;
     }
 
     /// <summary>

@@ -11,8 +11,7 @@ public class MissionScreen : MonoBehaviour
     public MissionFailedScreen missionFailedScreen;
 
     /// <summary>
-    /// Subscribes to static events and never unsubscribes, so a destroyed instance stays referenced
-    /// by Mission's events.
+    /// Subscribes to static events; OnDestroy unsubscribes, so a destroyed instance is not called.
     /// </summary>
     void Awake()
     {
@@ -20,6 +19,14 @@ public class MissionScreen : MonoBehaviour
         Mission.OnMissionMarkerExit += MissionAreaExit;
         Mission.OnMissionSuccess += MissionSuccess;
         Mission.OnMissionFail += MissionFail;
+    }
+
+    void OnDestroy()
+    {
+        Mission.OnMissionMarkerEnter -= MissionAreaEnter;
+        Mission.OnMissionMarkerExit -= MissionAreaExit;
+        Mission.OnMissionSuccess -= MissionSuccess;
+        Mission.OnMissionFail -= MissionFail;
     }
 
     private void MissionFail()

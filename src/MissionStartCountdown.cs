@@ -14,20 +14,30 @@ public class MissionStartCountdown : MonoBehaviour
     {
         // Hidden until a mission start or retry triggers the countdown.
         countdownTMP.gameObject.SetActive(false);
-        // Each mission type raises its own start event, so each needs its own subscription; the
-        // lambdas cannot be removed later.
-        DeliveryMission.OnMissionStart += (DeliveryMissionStartArgs _args) => StartCountdown();
-        ParkourMission.OnMissionStart += (ParkourMissionStartArgs _args) => StartCountdown();
-        DriftMission.OnMissionStart += (DriftMissionStartArgs _args) => StartCountdown();
-        Mission.OnRetryMission += () => StartCountdown();
+        // Each mission type raises its own start event, so each needs its own subscription; they
+        // are removed in OnDestroy.
+        DeliveryMission.OnMissionStart += DeliveryMissionStart;
+        ParkourMission.OnMissionStart += ParkourMissionStart;
+        DriftMission.OnMissionStart += DriftMissionStart;
+        Mission.OnRetryMission += StartCountdown;
     }
 
     private void OnDestroy()
     {
         // Clears the static event so subscribers from this scene do not carry over after this
-        // object is destroyed.
+        // object is destroyed, and drops this object's own handlers.
         ONCountdownOver = null;
+        DeliveryMission.OnMissionStart -= DeliveryMissionStart;
+        ParkourMission.OnMissionStart -= ParkourMissionStart;
+        DriftMission.OnMissionStart -= DriftMissionStart;
+        Mission.OnRetryMission -= StartCountdown;
     }
+
+    void DeliveryMissionStart(DeliveryMissionStartArgs _args) => StartCountdown();
+
+    void ParkourMissionStart(ParkourMissionStartArgs _args) => StartCountdown();
+
+    void DriftMissionStart(DriftMissionStartArgs _args) => StartCountdown();
 
 
     void StartCountdown()

@@ -25,9 +25,10 @@ public class MissionTimer : MonoBehaviour
 
     void OnDestroy()
     {
-        // Static event, so subscribers are dropped here to keep handlers from a destroyed scene
+        // Static events, so subscribers are dropped here to keep handlers from a destroyed scene
         // from being called later.
         OnTimeUp = null;
+        Mission.OnMissionFail -= MissionFail;
     }
 
     void MissionFail()

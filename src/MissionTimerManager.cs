@@ -12,25 +12,43 @@ public class MissionTimerManager : MonoBehaviour
 
     void Awake()
     {
-        DeliveryMission.OnMissionStart +=
-            (DeliveryMissionStartArgs args) => SetTime(args.TimeAvailableInSeconds);
+        DeliveryMission.OnMissionStart += DeliveryMissionStart;
 
-        DriftMission.OnMissionStart +=
-            (DriftMissionStartArgs args) => SetTime(args.AvailableTimeInSeconds);
+        DriftMission.OnMissionStart += DriftMissionStart;
 
-        ParkourMission.OnMissionStart +=
-            (ParkourMissionStartArgs args) => SetTime(args.TimeAvailableInSeconds);
+        ParkourMission.OnMissionStart += ParkourMissionStart;
 
         Mission.OnMissionSuccess += MissionSuccess;
 
         Mission.OnRetryMission += Retry;
 
-        Mission.OnMissionExit += () => missionTimer.Hide();
+        Mission.OnMissionExit += MissionExit;
 
         // Starts from the stored time, so SetTime must have run for this mission before the
         // countdown ends.
-        MissionStartCountdown.ONCountdownOver += () => StartTimer(timeInSeconds);
+        MissionStartCountdown.ONCountdownOver += CountdownOver;
     }
+
+    void OnDestroy()
+    {
+        DeliveryMission.OnMissionStart -= DeliveryMissionStart;
+        DriftMission.OnMissionStart -= DriftMissionStart;
+        ParkourMission.OnMissionStart -= ParkourMissionStart;
+        Mission.OnMissionSuccess -= MissionSuccess;
+        Mission.OnRetryMission -= Retry;
+        Mission.OnMissionExit -= MissionExit;
+        MissionStartCountdown.ONCountdownOver -= CountdownOver;
+    }
+
+    void DeliveryMissionStart(DeliveryMissionStartArgs args) => SetTime(args.TimeAvailableInSeconds);
+
+    void DriftMissionStart(DriftMissionStartArgs args) => SetTime(args.AvailableTimeInSeconds);
+
+    void ParkourMissionStart(ParkourMissionStartArgs args) => SetTime(args.TimeAvailableInSeconds);
+
+    void MissionExit() => missionTimer.Hide();
+
+    void CountdownOver() => StartTimer(timeInSeconds);
 
     void Retry()
     {

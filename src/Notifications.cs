@@ -15,19 +15,26 @@ public class Notifications : MonoBehaviour
 
     void Awake()
     {
-        Mission.OnMissionSuccess += (int _args) =>
-        {
-            // Clearing first keeps at most one pending reminder; each success replaces it with the
-            // updated progress.
-            AndroidNotificationCenter.CancelAllNotifications();
-            AndroidNotificationCenter.CancelAllScheduledNotifications();
-            Invoke(nameof(ScheduleNotifications), 1);
-        };
+        Mission.OnMissionSuccess += MissionSuccess;
 
         AndroidNotificationCenter.CancelAllNotifications();
         AndroidNotificationCenter.CancelAllScheduledNotifications();
         // The delay lets mission data load before the percentage is read.
         Invoke(nameof(ScheduleNotifications), 2);
+    }
+
+    void OnDestroy()
+    {
+        Mission.OnMissionSuccess -= MissionSuccess;
+    }
+
+    void MissionSuccess(int _args)
+    {
+        // Clearing first keeps at most one pending reminder; each success replaces it with the
+        // updated progress.
+        AndroidNotificationCenter.CancelAllNotifications();
+        AndroidNotificationCenter.CancelAllScheduledNotifications();
+        Invoke(nameof(ScheduleNotifications), 1);
     }
 
     public void ScheduleNotifications()

@@ -39,20 +39,20 @@ public class PauseMenu : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        DriftMission.OnMissionStart += (DriftMissionStartArgs _args) => pauseButton.SetActive(false);
+        DriftMission.OnMissionStart += DriftMissionStart;
 
-        ParkourMission.OnMissionStart += (ParkourMissionStartArgs _args) => pauseButton.SetActive(false);
+        ParkourMission.OnMissionStart += ParkourMissionStart;
 
-        DeliveryMission.OnMissionStart += (DeliveryMissionStartArgs _args) => pauseButton.SetActive(false);
+        DeliveryMission.OnMissionStart += DeliveryMissionStart;
 
-        Mission.OnRetryMission += () => pauseButton.SetActive(false);
-        Mission.OnMissionSuccess += (int _args) => pauseButton.SetActive(false);
-        Mission.OnMissionExit += () => pauseButton.SetActive(true);
+        Mission.OnRetryMission += HidePauseButton;
+        Mission.OnMissionSuccess += MissionSuccess;
+        Mission.OnMissionExit += ShowPauseButton;
 
-        MissionStartCountdown.ONCountdownOver += () => pauseButton.SetActive(true);
+        MissionStartCountdown.ONCountdownOver += ShowPauseButton;
 
-        WaterCollision.OnFallingInWater += () => pauseButton.SetActive(false);
-        WaterCollision.OnRespawn += () => pauseButton.SetActive(true);
+        WaterCollision.OnFallingInWater += HidePauseButton;
+        WaterCollision.OnRespawn += ShowPauseButton;
 
         GasStation.OnEnter += GasStationEnter;
         GasStation.OnExit += ShowPauseButton;
@@ -60,11 +60,19 @@ public class PauseMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the gas station events are unsubscribed; the other lambdas in Awake cannot be removed
-    /// because no reference to them is kept.
+    /// Every handler subscribed in Awake is unsubscribed.
     /// </summary>
     void OnDestroy()
     {
+        DriftMission.OnMissionStart -= DriftMissionStart;
+        ParkourMission.OnMissionStart -= ParkourMissionStart;
+        DeliveryMission.OnMissionStart -= DeliveryMissionStart;
+        Mission.OnRetryMission -= HidePauseButton;
+        Mission.OnMissionSuccess -= MissionSuccess;
+        Mission.OnMissionExit -= ShowPauseButton;
+        MissionStartCountdown.ONCountdownOver -= ShowPauseButton;
+        WaterCollision.OnFallingInWater -= HidePauseButton;
+        WaterCollision.OnRespawn -= ShowPauseButton;
         GasStation.OnEnter -= GasStationEnter;
         GasStation.OnExit -= ShowPauseButton;
         GasStationUI.OnRefueled -= ShowPauseButton;
@@ -157,6 +165,19 @@ public class PauseMenu : MonoBehaviour
     {
         pauseButton.SetActive(true);
     }
+
+    void HidePauseButton()
+    {
+        pauseButton.SetActive(false);
+    }
+
+    void DriftMissionStart(DriftMissionStartArgs _args) => HidePauseButton();
+
+    void ParkourMissionStart(ParkourMissionStartArgs _args) => HidePauseButton();
+
+    void DeliveryMissionStart(DeliveryMissionStartArgs _args) => HidePauseButton();
+
+    void MissionSuccess(int _args) => HidePauseButton();
 
     void GasStationEnter()
     {

@@ -14,8 +14,8 @@ public class RepairVehicle : MonoBehaviour
      * */
     private void OnTriggerEnter(Collider collider)
     {
-        /* if the target is not repaired */
-        if (targetVehicle == null)
+        /* if the target is not repaired and the player's car entered */
+        if (targetVehicle == null && collider.CompareTag("Player"))
             /* store a reference for the gameobject */
             targetVehicle = collider.gameObject.GetComponentInParent<RCC_CarControllerV3>();
 

@@ -99,6 +99,7 @@ public class SaveSystem : MonoBehaviour
     public void FirstTimeCurrency(int amount)
     {
         SaveFileData.PrimaryCurrency = amount;
+        SaveSettings();
         OnCurrencyUpdate?.Invoke(SaveFileData.PrimaryCurrency);
     }
 
@@ -113,7 +114,8 @@ public class SaveSystem : MonoBehaviour
 
     public Color GetWheelsColor(int carId)
     {
-        return SaveFileData.CarSettings.Where(c => c.CarId == carId).SingleOrDefault().WheelsColor.GetColor();
+        // A car never saved has the material's own white.
+        return SaveFileData.CarSettings.Where(c => c.CarId == carId).SingleOrDefault()?.WheelsColor.GetColor() ?? Color.white;
     }
 
     public CarSettings LoadCarSettings(int carId)
@@ -162,7 +164,7 @@ public class SaveSystem : MonoBehaviour
         
     public bool IsCarUnlocked(int carId)
     {
-        return SaveFileData.CarSettings.Where(c => c.CarId == carId).SingleOrDefault().IsUnlocked;
+        return SaveFileData.CarSettings.Where(c => c.CarId == carId).SingleOrDefault()?.IsUnlocked ?? false;
     }
 
     public bool AreWheelsUnlocked(int wheelsId)

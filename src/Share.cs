@@ -47,6 +47,7 @@ public class Share : MonoBehaviour
         texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         texture.Apply();
         byte[] bytes = texture.EncodeToPNG();
+        Destroy(texture);
 
         // The same file is overwritten on every share.
         System.IO.File.WriteAllBytes(screenShotPath, bytes);

@@ -23,14 +23,17 @@ public class WaterCollision : MonoBehaviour
     {
         OnFallingInWater = null;
         OnRespawn = null;
+        Mission.OnRetryMission -= Mission_OnRetryMission;
     }
 
     void Mission_OnRetryMission()
     {
-        // Stops a pending respawn so it does not fire after a retry has already reset the car.
+        // Stops a pending respawn so it does not fire after a retry has already reset the car, and
+        // undoes its slow motion.
         if (coroutine != null)
         {
             StopCoroutine(coroutine);
+            Time.timeScale = 1;
         }
     }
 
@@ -40,8 +43,7 @@ public class WaterCollision : MonoBehaviour
         {
             OnFallingInWater?.Invoke();
 
-            // The slow motion is undone only by ResetCar, so stopping the coroutine leaves this
-            // time scale in place.
+            // The slow motion is undone by ResetCar, or by a retry that stops it.
             Time.timeScale = 0.2f;
             coroutine = ResetCar();
             StartCoroutine(coroutine);

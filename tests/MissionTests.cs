@@ -67,6 +67,7 @@ public class MissionTests : GameTest
     {
         Delivery(90, new(0, 0, 80), new(30, 0, 110), End);
         Begin();
+        Object.Destroy(scene.Add<Checkpoint>("Elsewhere").gameObject);
         var item = Car.transform.GetChild(Car.transform.childCount - 1).gameObject;
         Assert.Equal("Pizza", item.name);
         Assert.True(item.activeSelf);
@@ -97,6 +98,10 @@ public class MissionTests : GameTest
     {
         var m = scene.AddMission<DriftMission>(1, Marker, Line, End);
         (m.requiredDriftScore, m.availableTimeInSeconds) = (20, 60);
+        // Water just before the finish: the car fails the mission while it sinks.
+        var water = scene.Add<WaterCollision>("Water");
+        water.transform.position = new(0, 0, 134);
+        CityScene.Trigger(water.gameObject, 2);
         Begin();
         Assert.Equal(RCC_Settings.BehaviorType.Drift, RCC_Settings.Instance.behaviorType);
         Slide(10, 1);
@@ -105,6 +110,7 @@ public class MissionTests : GameTest
         Assert.Equal("mission_fail", Analytics.events.Single().name);
 
         scene.failedScreen.Retry_Click();
+        Assert.Equal(1f, Time.timeScale);
         EngineLoop.Run(3.1f);
         Slide(10, 2.5f);
         scene.DriveTo(End);

@@ -11,6 +11,8 @@ public class SaveAndMenuTests : GameTest
     public void J2_SaveSystemKeepsProgressInItsFileForTheNextStart()
     {
         scene.Play();
+        Assert.False(scene.saveSystem.IsCarUnlocked(0));
+        Assert.Equal(Color.white, scene.saveSystem.GetWheelsColor(0));
         scene.saveSystem.AddPrimaryCurrency(100);
         scene.saveSystem.SubractPrimaryCurrency(500);
         scene.saveSystem.AddCompletedMission(3);

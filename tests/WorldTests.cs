@@ -62,6 +62,9 @@ public class WorldTests : GameTest
     public void J14_RepairStationRepairsTheCarWithAnAd()
     {
         Place<RepairVehicle>(new Vector3(0, 0, 20), 4);
+        var aiCar = scene.Add<RCC_CarControllerV3>("AI car");
+        aiCar.gameObject.AddComponent<BoxCollider>();
+        aiCar.transform.position = new Vector3(0, 0, 20);
         scene.Play();
         scene.Car.damage = 50;
         scene.DriveTo(new Vector3(0, 0, 18.5f));
