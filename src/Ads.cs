@@ -71,7 +71,7 @@ public class Ads : MonoBehaviour
         }
     }
 
-    public void ShowInvoluntatyRewardVideo(System.Action callback)
+    public void ShowInvoluntaryRewardVideo(System.Action callback)
     {
         if (canShowAd)
         {

@@ -26,8 +26,8 @@ public class CarTransformer : MonoBehaviour
         // Passing a reset point makes it the respawn target, so respawning returns the car to the
         // last point crossed.
         ResetPoint.OnResetPointEnter += ResetPointEnter;
-        WaterCollision.OnRespawn += WaterCollision_OnFallingInWater;
-        PauseMenu.OnRespawn += WaterCollision_OnFallingInWater;
+        WaterCollision.OnRespawn += Respawn;
+        PauseMenu.OnRespawn += Respawn;
     }
 
     /// <summary>
@@ -44,8 +44,8 @@ public class CarTransformer : MonoBehaviour
         DriftMission.OnMissionStart -= DriftMissionStart;
         Mission.OnRetryMission -= Retry;
         ResetPoint.OnResetPointEnter -= ResetPointEnter;
-        WaterCollision.OnRespawn -= WaterCollision_OnFallingInWater;
-        PauseMenu.OnRespawn -= WaterCollision_OnFallingInWater;
+        WaterCollision.OnRespawn -= Respawn;
+        PauseMenu.OnRespawn -= Respawn;
     }
 
     private void ResetPointEnter(Transform resetPointTransform)
@@ -53,12 +53,12 @@ public class CarTransformer : MonoBehaviour
         lastResetPoint = resetPointTransform;
     }
 
-    private void WaterCollision_OnFallingInWater()
+    private void Respawn()
     {
         PositionCar(lastResetPoint);
     }
 
-    private void CarSpawned(RCC_CarControllerV3 RCC)
+    private void CarSpawned(RCC_CarControllerV3 car)
     {
         lastResetPoint = carSpawnTransform;
     }

@@ -23,7 +23,7 @@ public class DriftMission : Mission
     {
         // Built in Start rather than Awake, so StartMission must not run before this object's
         // Start.
-        missionStartArgs = new DriftMissionStartArgs { AvailableTimeInSeconds = availableTimeInSeconds, requiredDriftScore = requiredDriftScore, StartingLine = carStartingPosition, MissionId = missionId, MissionName = gameObject.name, MissionPosition = gameObject.transform };
+        missionStartArgs = new DriftMissionStartArgs { AvailableTimeInSeconds = availableTimeInSeconds, RequiredDriftScore = requiredDriftScore, StartingLine = carStartingPosition, MissionId = missionId, MissionName = gameObject.name, MissionPosition = gameObject.transform };
     }
 
     private void OnDestroy()

@@ -43,7 +43,7 @@ public class DriftMissionCounterManager : MonoBehaviour
     private void DriftMissionStart(DriftMissionStartArgs args)
     {
         totalDriftScore = 0;
-        requiredDriftScore = args.requiredDriftScore;
+        requiredDriftScore = args.RequiredDriftScore;
         driftScoreTMP.gameObject.SetActive(true);
         counting = true;
     }

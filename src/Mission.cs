@@ -57,7 +57,7 @@ public abstract class Mission : MonoBehaviour
         MissionRewardScreen.OnContinue += ExitIfRunning;
         MissionFailedScreen.OnRetry += RetryIfRunning;
         MissionFailedScreen.OnExit += ExitIfRunning;
-        MissionStartCountdown.ONCountdownOver += ShowFirstCheckpoint;
+        MissionStartCountdown.OnCountdownOver += ShowFirstCheckpoint;
     }
 
     private void OnTriggerEnter(Collider car)
@@ -176,7 +176,7 @@ public abstract class Mission : MonoBehaviour
         MissionRewardScreen.OnContinue -= ExitIfRunning;
         MissionFailedScreen.OnRetry -= RetryIfRunning;
         MissionFailedScreen.OnExit -= ExitIfRunning;
-        MissionStartCountdown.ONCountdownOver -= ShowFirstCheckpoint;
+        MissionStartCountdown.OnCountdownOver -= ShowFirstCheckpoint;
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ public class MissionStartCountdown : MonoBehaviour
     public TextMeshProUGUI countdownTMP;
     public Animator textAnimator;
     public delegate void CountdownOver();
-    public static event CountdownOver ONCountdownOver;
+    public static event CountdownOver OnCountdownOver;
     void Awake()
     {
         // Hidden until a mission start or retry triggers the countdown.
@@ -26,7 +26,7 @@ public class MissionStartCountdown : MonoBehaviour
     {
         // Clears the static event so subscribers from this scene do not carry over after this
         // object is destroyed, and drops this object's own handlers.
-        ONCountdownOver = null;
+        OnCountdownOver = null;
         DeliveryMission.OnMissionStart -= DeliveryMissionStart;
         ParkourMission.OnMissionStart -= ParkourMissionStart;
         DriftMission.OnMissionStart -= DriftMissionStart;
@@ -68,7 +68,7 @@ public class MissionStartCountdown : MonoBehaviour
         textAnimator.Play("mission_start_countdown");
         RCC_SceneManager.Instance.activePlayerVehicle.canControl= true;
         // Listeners fire at "GO!", together with control returning, not when the text hides.
-        ONCountdownOver?.Invoke();
+        OnCountdownOver?.Invoke();
         yield return new WaitForSeconds(1f);
         countdownTMP.gameObject.SetActive(false);
     }

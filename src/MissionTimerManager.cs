@@ -26,7 +26,7 @@ public class MissionTimerManager : MonoBehaviour
 
         // Starts from the stored time, so SetTime must have run for this mission before the
         // countdown ends.
-        MissionStartCountdown.ONCountdownOver += CountdownOver;
+        MissionStartCountdown.OnCountdownOver += CountdownOver;
     }
 
     void OnDestroy()
@@ -37,7 +37,7 @@ public class MissionTimerManager : MonoBehaviour
         Mission.OnMissionSuccess -= MissionSuccess;
         Mission.OnRetryMission -= Retry;
         Mission.OnMissionExit -= MissionExit;
-        MissionStartCountdown.ONCountdownOver -= CountdownOver;
+        MissionStartCountdown.OnCountdownOver -= CountdownOver;
     }
 
     void DeliveryMissionStart(DeliveryMissionStartArgs args) => SetTime(args.TimeAvailableInSeconds);
@@ -65,7 +65,7 @@ public class MissionTimerManager : MonoBehaviour
 
     void StartTimer(int seconds)
     {
-        missionTimer.StartTimer(timeInSeconds);
+        missionTimer.StartTimer(seconds);
     }
 
     void MissionSuccess(int rewardAmount)

@@ -39,7 +39,7 @@ public class Notifications : MonoBehaviour
 
     public void ScheduleNotifications()
     {
-        var notificationChanel = new AndroidNotificationChannel
+        var notificationChannel = new AndroidNotificationChannel
         {
             Id = CHANNEL_ID,
             Name = "BELRALIN Top Speed Racing",
@@ -47,7 +47,7 @@ public class Notifications : MonoBehaviour
             Description = "Play Reminder"
         };
 
-        AndroidNotificationCenter.RegisterNotificationChannel(notificationChanel);
+        AndroidNotificationCenter.RegisterNotificationChannel(notificationChannel);
 
         var notification = new AndroidNotification();
 

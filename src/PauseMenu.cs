@@ -49,7 +49,7 @@ public class PauseMenu : MonoBehaviour
         Mission.OnMissionSuccess += MissionSuccess;
         Mission.OnMissionExit += ShowPauseButton;
 
-        MissionStartCountdown.ONCountdownOver += ShowPauseButton;
+        MissionStartCountdown.OnCountdownOver += ShowPauseButton;
 
         WaterCollision.OnFallingInWater += HidePauseButton;
         WaterCollision.OnRespawn += ShowPauseButton;
@@ -70,7 +70,7 @@ public class PauseMenu : MonoBehaviour
         Mission.OnRetryMission -= HidePauseButton;
         Mission.OnMissionSuccess -= MissionSuccess;
         Mission.OnMissionExit -= ShowPauseButton;
-        MissionStartCountdown.ONCountdownOver -= ShowPauseButton;
+        MissionStartCountdown.OnCountdownOver -= ShowPauseButton;
         WaterCollision.OnFallingInWater -= HidePauseButton;
         WaterCollision.OnRespawn -= ShowPauseButton;
         GasStation.OnEnter -= GasStationEnter;

@@ -103,7 +103,7 @@ public class SaveSystem : MonoBehaviour
         OnCurrencyUpdate?.Invoke(SaveFileData.PrimaryCurrency);
     }
 
-    public void SubractPrimaryCurrency(int amount)
+    public void SubtractPrimaryCurrency(int amount)
     {
         if (HasEnoughCurrency(amount))
         {

@@ -44,7 +44,7 @@ public class WheelsColorChanger : MonoBehaviour
     public void Apply_Click() {
         if (SaveSystem.Instance.HasEnoughCurrency(price))
         {
-            SaveSystem.Instance.SubractPrimaryCurrency(price);
+            SaveSystem.Instance.SubtractPrimaryCurrency(price);
             RCC_SceneManager.Instance.activePlayerVehicle.GetComponent<Car>().SaveCarData();
             // Takes the paid colour as the baseline, so OnDisable keeps it instead of reverting.
             initialColor = RCC_SceneManager.Instance.activePlayerVehicle.GetComponent<Car>().wheelsColor;

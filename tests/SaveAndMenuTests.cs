@@ -14,7 +14,7 @@ public class SaveAndMenuTests : GameTest
         Assert.False(scene.saveSystem.IsCarUnlocked(0));
         Assert.Equal(Color.white, scene.saveSystem.GetWheelsColor(0));
         scene.saveSystem.AddPrimaryCurrency(100);
-        scene.saveSystem.SubractPrimaryCurrency(500);
+        scene.saveSystem.SubtractPrimaryCurrency(500);
         scene.saveSystem.AddCompletedMission(3);
         scene.saveSystem.MarkWheelsAsFound(2);
         var car = scene.Car.GetComponent<Car>();
