@@ -10,7 +10,7 @@ public class Checkpoint : MonoBehaviour
     {
         // Only colliders tagged Player count, so other cars and props pass through without
         // triggering anything.
-        if (carCollider.CompareTag("Player"))
+        if (carCollider.CompareTag(Constants.PLAYER_TAG))
         {
             OnCheckpointEnter?.Invoke(this.gameObject, carCollider);
         }

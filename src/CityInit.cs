@@ -30,9 +30,9 @@ public class CityInit : MonoBehaviour
         RCC_Settings.Instance.behaviorType = RCC_Settings.BehaviorType.Racing;
 
         // A saved value of 0, or no saved value, selects km/h; any other value selects mph.
-        var units = PlayerPrefs.GetInt("UNITS", 0);
+        var units = PlayerPrefs.GetInt(Constants.UNITS_SETTINGS, Constants.KM);
 
-        if (Equals(0, units))
+        if (units == Constants.KM)
         {
             RCC_Settings.Instance.units = RCC_Settings.Units.KMH;
         }
@@ -41,19 +41,19 @@ public class CityInit : MonoBehaviour
             RCC_Settings.Instance.units = RCC_Settings.Units.MPH;
         }
 
-        var mobileController = PlayerPrefs.GetInt("STEERING", 0);
+        var mobileController = PlayerPrefs.GetInt(Constants.STEERING_SETTINGS, Constants.BUTTONS_STEERING);
 
         // 0 = touch screen, 1 = steering wheel, 2 = gyro; unknown values fall back to touch
         // screen.
         switch (mobileController)
         {
-            case 0:
+            case Constants.BUTTONS_STEERING:
                 RCC_Settings.Instance.mobileController = RCC_Settings.MobileController.TouchScreen;
                 break;
-            case 1:
+            case Constants.WHEEL_STEERING:
                 RCC_Settings.Instance.mobileController = RCC_Settings.MobileController.SteeringWheel;
                 break;
-            case 2:
+            case Constants.TILT_STEERING:
                 RCC_Settings.Instance.mobileController = RCC_Settings.MobileController.Gyro;
                 break;
             default:

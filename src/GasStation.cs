@@ -19,7 +19,7 @@ public class GasStation : MonoBehaviour
 
     private void OnTriggerEnter(Collider car)
     {
-        if (car.tag != "Player")
+        if (car.tag != Constants.PLAYER_TAG)
             return;
 
         OnEnter?.Invoke();
@@ -27,7 +27,7 @@ public class GasStation : MonoBehaviour
 
     private void OnTriggerExit(Collider collider)
     {
-        if (collider.tag != "Player")
+        if (collider.tag != Constants.PLAYER_TAG)
             return;
 
         OnExit?.Invoke();

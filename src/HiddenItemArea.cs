@@ -43,7 +43,7 @@ public class HiddenItemArea : MonoBehaviour
 
     private void OnTriggerStay(Collider car)
     {
-        if (car.tag != "Player" || wheelsFound)
+        if (car.tag != Constants.PLAYER_TAG || wheelsFound)
             return;
 
         // Bands assume farDistance > mediumDistance > closeDistance; strict comparisons mean a
@@ -75,7 +75,7 @@ public class HiddenItemArea : MonoBehaviour
 
     private void OnTriggerExit(Collider car)
     {
-        if (car.tag != "Player")
+        if (car.tag != Constants.PLAYER_TAG)
             return;
 
         // Reset so re-entering redraws the hint even for the band shown last time.

@@ -95,7 +95,7 @@ public class PauseMenu : MonoBehaviour
         pauseMenu.SetActive(true);
 
         // Formats with a thousands separator and no decimals, e.g. 12345 becomes "$12,345".
-        moneyTMP.text = string.Format("${0:n0}", SaveSystem.Instance.GetPrimaryCurrency());
+        moneyTMP.text = string.Format(Constants.CURRENCY_FORMAT, SaveSystem.Instance.GetPrimaryCurrency());
     }
 
     public void Retry_Click()
@@ -137,7 +137,7 @@ public class PauseMenu : MonoBehaviour
 
     public void GameAd_Click()
     {
-        Application.OpenURL("https://play.google.com/store/apps/details?id=com.zenvetec.madairstunts");
+        Application.OpenURL(Constants.MAD_AIR_URL);
     }
 
     void SetupButtons()
@@ -204,7 +204,7 @@ public class PauseMenu : MonoBehaviour
     void GiveAdReward()
     {
         SaveSystem.Instance.AddPrimaryCurrency(AD_REWARD_AMOUNT);
-        moneyTMP.text = string.Format("${0:n0}", SaveSystem.Instance.GetPrimaryCurrency());
+        moneyTMP.text = string.Format(Constants.CURRENCY_FORMAT, SaveSystem.Instance.GetPrimaryCurrency());
     }
 
     void ExitPauseMenu()

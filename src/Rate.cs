@@ -18,18 +18,18 @@ public class Rate : MonoBehaviour
 
     void Start()
     {
-        // Once Rate_Click sets "RTD" to 1, the prompt never shows again and PLAY_COUNT stops
+        // Once Rate_Click sets HAS_RATED_GAME to 1, the prompt never shows again and PLAY_COUNT stops
         // advancing.
-        if (PlayerPrefs.GetInt("RTD", 0) == 1)
+        if (PlayerPrefs.GetInt(Constants.HAS_RATED_GAME, 0) == 1)
             return;
 
-        int currentPlayCount = PlayerPrefs.GetInt("PLAY_COUNT", 0);
+        int currentPlayCount = PlayerPrefs.GetInt(Constants.PLAY_COUNT, 0);
         currentPlayCount++;
-        PlayerPrefs.SetInt("PLAY_COUNT", currentPlayCount);
+        PlayerPrefs.SetInt(Constants.PLAY_COUNT, currentPlayCount);
 
         // Threshold defaults to 2, so the prompt first shows on the third start. Each showing
         // raises it by 2, giving the 3rd, 5th and 7th starts.
-        int rateThreshold = PlayerPrefs.GetInt("RTD_THOLD", 2);
+        int rateThreshold = PlayerPrefs.GetInt(Constants.RATE_THRESHOLD, 2);
         if (currentPlayCount > rateThreshold)
         {
             // Must be fetched before Show(), because ShowRate reads rateCanvasGroup.
@@ -38,7 +38,7 @@ public class Rate : MonoBehaviour
             Show();
 
             rateThreshold += 2;
-            PlayerPrefs.SetInt("RTD_THOLD", rateThreshold);
+            PlayerPrefs.SetInt(Constants.RATE_THRESHOLD, rateThreshold);
         }
     }
 
@@ -53,7 +53,7 @@ public class Rate : MonoBehaviour
     public void Rate_Click() 
     {
         Application.OpenURL("market://details?id=com.example.drivinggame");
-        PlayerPrefs.SetInt("RTD", 1);
+        PlayerPrefs.SetInt(Constants.HAS_RATED_GAME, 1);
         Analytics.CustomEvent("rate_intent");
     }
 

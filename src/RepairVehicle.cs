@@ -15,12 +15,12 @@ public class RepairVehicle : MonoBehaviour
     private void OnTriggerEnter(Collider collider)
     {
         /* if the target is not repaired and the player's car entered */
-        if (targetVehicle == null && collider.CompareTag("Player"))
+        if (targetVehicle == null && collider.CompareTag(Constants.PLAYER_TAG))
             /* store a reference for the gameobject */
             targetVehicle = collider.gameObject.GetComponentInParent<RCC_CarControllerV3>();
 
         /* if the colliding object is the target */
-        if (targetVehicle && collider.CompareTag("Player")){
+        if (targetVehicle && collider.CompareTag(Constants.PLAYER_TAG)){
             // The ad is requested before the repair, on every entry of a Player-tagged collider
             // while a car controller is cached.
             ShowAd();
