@@ -100,14 +100,12 @@ public class CarTransformer : MonoBehaviour
             {
                 // The copy is parented to the car itself, so it moves with the car and is removed
                 // on exit through _objectToPlaceOnCar.
-                var temp = Instantiate(child.gameObject, RCC_SceneManager.Instance.activePlayerVehicle.transform);
+                _objectToPlaceOnCar = Instantiate(child.gameObject, RCC_SceneManager.Instance.activePlayerVehicle.transform);
 
-                temp.gameObject.SetActive(true);
-                temp.transform.localPosition = child.localPosition;
-                temp.transform.localRotation = child.localRotation;
-                temp.transform.localScale = child.localScale;
-
-                _objectToPlaceOnCar = temp;
+                _objectToPlaceOnCar.SetActive(true);
+                _objectToPlaceOnCar.transform.localPosition = child.localPosition;
+                _objectToPlaceOnCar.transform.localRotation = child.localRotation;
+                _objectToPlaceOnCar.transform.localScale = child.localScale;
             }
         }
 

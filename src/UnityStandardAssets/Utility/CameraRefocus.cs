@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace UnityStandardAssets.Utility
 {
-    public partial class CameraRefocus
+    public class CameraRefocus
     {
 
         /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace UnityStandardAssets.Utility
 {
-    public partial class FollowTarget : MonoBehaviour
+    public class FollowTarget : MonoBehaviour
     {
 
         public Transform target;
