@@ -34,7 +34,7 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void J4_MarkerShowsBriefingAndStartRunsCountdownOnTheStartingLine()
+    public void MarkerShowsBriefingAndStartRunsCountdownOnTheStartingLine()
     {
         Delivery(60, End);
         scene.Play();
@@ -63,7 +63,7 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void J5_DeliveryTakesCheckpointsInOrderAndPaysTheReward()
+    public void DeliveryTakesCheckpointsInOrderAndPaysTheReward()
     {
         Delivery(90, new(0, 0, 80), new(30, 0, 110), End);
         Begin();
@@ -94,7 +94,7 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void J6_DriftMissionFailsWithTooLittleDriftAndWinsWithEnough()
+    public void DriftMissionFailsWithTooLittleDriftAndWinsWithEnough()
     {
         var m = scene.AddMission<DriftMission>(1, Marker, Line, End);
         (m.requiredDriftScore, m.availableTimeInSeconds) = (20, 60);
@@ -121,7 +121,7 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void J7_ParkourExitReturnsTheCarToTheMission()
+    public void ParkourExitReturnsTheCarToTheMission()
     {
         var m = scene.AddMission<ParkourMission>(1, Marker, Line, End);
         m.timeAvailableInSeconds = 60;
@@ -135,7 +135,7 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void J8_TimeUpFailsAndRetryRestartsWithTheFullTime()
+    public void TimeUpFailsAndRetryRestartsWithTheFullTime()
     {
         Delivery(3, End);
         Begin();
@@ -160,7 +160,7 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void J10_PauseStatsShowCompletedOfTotalPerTypeWithCheckmarks()
+    public void PauseStatsShowCompletedOfTotalPerTypeWithCheckmarks()
     {
         scene.AddMission<DeliveryMission>(1, new(50, 0, 0), Line);
         scene.AddMission<DeliveryMission>(2, new(60, 0, 0), Line);
@@ -180,7 +180,7 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void J19_FinishedDriftPaysHalfItsMetres()
+    public void FinishedDriftPaysHalfItsMetres()
     {
         scene.Play();
         int meters = -1;

@@ -8,7 +8,7 @@ using Xunit;
 public class SaveAndMenuTests : GameTest
 {
     [Fact]
-    public void J2_SaveSystemKeepsProgressInItsFileForTheNextStart()
+    public void SaveSystemKeepsProgressInItsFileForTheNextStart()
     {
         scene.Play();
         Assert.False(scene.saveSystem.IsCarUnlocked(0));
@@ -31,7 +31,7 @@ public class SaveAndMenuTests : GameTest
     }
 
     [Fact]
-    public void J3_WelcomeContinueGivesTheStartingMoneyAndShowsTheNextScreen()
+    public void WelcomeContinueGivesTheStartingMoneyAndShowsTheNextScreen()
     {
         var next = CityScene.Child("Garage", scene.root.transform);
         var welcome = scene.Add<WelcomeScreen>("Welcome");
@@ -46,7 +46,7 @@ public class SaveAndMenuTests : GameTest
     }
 
     [Fact]
-    public void J9_PauseFreezesTheGameShowsTheMoneyAndPaysForAFinishedRewardAd()
+    public void PauseFreezesTheGameShowsTheMoneyAndPaysForAFinishedRewardAd()
     {
         scene.Play();
         scene.saveSystem.AddPrimaryCurrency(12345);
@@ -72,7 +72,7 @@ public class SaveAndMenuTests : GameTest
     }
 
     [Fact]
-    public void J9_PauseRespawnsAtTheLastResetPointAndOffersMissionButtonsInAMission()
+    public void PauseRespawnsAtTheLastResetPointAndOffersMissionButtonsInAMission()
     {
         scene.Play();
         scene.DriveTo(new Vector3(10, 0, 10));
@@ -88,7 +88,7 @@ public class SaveAndMenuTests : GameTest
     }
 
     [Fact]
-    public void J24_BackToGarageLoadsTheGarageSceneThroughTheLoadingScreen()
+    public void BackToGarageLoadsTheGarageSceneThroughTheLoadingScreen()
     {
         scene.Play();
         var city = scene.cityInit;
@@ -100,7 +100,7 @@ public class SaveAndMenuTests : GameTest
     }
 
     [Fact]
-    public void J11_UnitsSettingIsSavedHighlightedAndApplied()
+    public void UnitsSettingIsSavedHighlightedAndApplied()
     {
         var colors = scene.Add<PauseMenuColors>("Colors");
         CityScene.Set(colors, "activeColor", Color.red);

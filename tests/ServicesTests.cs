@@ -13,7 +13,7 @@ using Xunit;
 public class ServicesTests : GameTest
 {
     [Fact]
-    public void J20_InvoluntaryAdsAtMostOncePerIntervalAndTheGameWaitsForThem()
+    public void InvoluntaryAdsAtMostOncePerIntervalAndTheGameWaitsForThem()
     {
         scene.Play();
         scene.ads.ShowInvoluntaryVideo();
@@ -32,7 +32,7 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void J20_ARewardOnlyForAFinishedAd()
+    public void ARewardOnlyForAFinishedAd()
     {
         scene.Play();
         int rewards = 0;
@@ -45,7 +45,7 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void J21_RatePromptShowsOnTheThirdFifthAndSeventhStartUntilRated()
+    public void RatePromptShowsOnTheThirdFifthAndSeventhStartUntilRated()
     {
         var shown = new List<int>();
         for (int start = 1; start <= 9; start++)
@@ -68,7 +68,7 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void J22_ShareFlashesThenSharesAScreenshot()
+    public void ShareFlashesThenSharesAScreenshot()
     {
         var share = scene.Add<Share>("Share");
         share.blitz = scene.Add<Image>("Flash", null, false);
@@ -87,7 +87,7 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void J23_ReminderThreeDaysAheadWithTheCompletionUnlessNearlyDone()
+    public void ReminderThreeDaysAheadWithTheCompletionUnlessNearlyDone()
     {
         for (int session = 0; session < 2; session++)
         {

@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests : GameTest
 {
     [Fact]
-    public void J1_CityStartSpawnsTheSavedCarAndAppliesThePrefs()
+    public void CityStartSpawnsTheSavedCarAndAppliesThePrefs()
     {
         scene.Play();
         var first = scene.Car.GetComponent<Car>();

@@ -10,7 +10,7 @@ using Xunit;
 public class UtilityTests : GameTest
 {
     [Fact]
-    public void J25_GarageRecordingShowsTheNineCarsInTurnTwiceWithTheRecordButtonHiddenBetween()
+    public void GarageRecordingShowsTheNineCarsInTurnTwiceWithTheRecordButtonHiddenBetween()
     {
         var recording = scene.Add<GarageRecordings>("Recordings");
         recording.cars = Enumerable.Range(0, 9).Select(i => scene.Add<Car>("Car" + i, null, false)).ToArray();
@@ -29,7 +29,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J26_ClicksOnTransparentPartsOfTheButtonSpritePassThrough()
+    public void ClicksOnTransparentPartsOfTheButtonSpritePassThrough()
     {
         var texture = new Texture2D(2, 1);
         texture.SetPixel(1, 0, Color.white);
@@ -45,7 +45,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J27_ASceneWithoutAnEventSystemGetsOne()
+    public void ASceneWithoutAnEventSystemGetsOne()
     {
         scene.Add<EventSystemChecker>("Checker");
         scene.Play();
@@ -55,7 +55,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J28_TheResetObjectButtonReloadsTheScene()
+    public void TheResetObjectButtonReloadsTheScene()
     {
         scene.Add<ForcedReset>("Reset");
         scene.Play();
@@ -69,7 +69,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J29_TheCameraLooksAtWhatLiesAheadOfItsParentAndKeepsItsRotationOnAMiss()
+    public void TheCameraLooksAtWhatLiesAheadOfItsParentAndKeepsItsRotationOnAMiss()
     {
         var parent = CityScene.Child("Parent", scene.root.transform).transform;
         var camera = scene.Add<Camera>("Camera", parent);
@@ -90,7 +90,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J30_TheFollowerStaysAboveItsTarget()
+    public void TheFollowerStaysAboveItsTarget()
     {
         var follower = scene.Add<FollowTarget>("Follower");
         follower.target = CityScene.Child("Target", scene.root.transform).transform;
@@ -101,7 +101,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J31_EachBrakeZoneIsDrawnAsARedCubeOfItsColliderSize()
+    public void EachBrakeZoneIsDrawnAsARedCubeOfItsColliderSize()
     {
         var container = scene.Add<RCC_AIBrakeZonesContainer>("BrakeZones");
         var zone = scene.Add<BoxCollider>("Zone", container.transform);
@@ -116,7 +116,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J32_TheAnimationEventRaisesOnTriggered()
+    public void TheAnimationEventRaisesOnTriggered()
     {
         var animationEvent = scene.Add<AnimationEvent>("Animated");
         int raised = 0;
@@ -127,7 +127,7 @@ public class UtilityTests : GameTest
     }
 
     [Fact]
-    public void J33_WheelsAreFoundByIdAndByIndex()
+    public void WheelsAreFoundByIdAndByIndex()
     {
         var wheels = new[] { 4, 9 }.Select(id => ScriptableObject.CreateInstance<WheelBase>()).ToArray();
         (wheels[0].wheelId, wheels[0].prefab, wheels[1].wheelId, wheels[1].prefab) = (4, new GameObject("A"), 9, new GameObject("B"));

@@ -14,7 +14,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J12_WaterSlowsTimeThenRespawnsAtTheLastResetPointWithAnAdUnlessRewardShows()
+    public void WaterSlowsTimeThenRespawnsAtTheLastResetPointWithAnAdUnlessRewardShows()
     {
         Place<WaterCollision>(new Vector3(0, 0, 30), 6);
         scene.Play();
@@ -41,7 +41,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J13_OnlyThePlayerPassingAResetPointMakesItTheRespawnPoint()
+    public void OnlyThePlayerPassingAResetPointMakesItTheRespawnPoint()
     {
         var point = Place<ResetPoint>(new Vector3(0, 0, 20), 4).transform.position;
         Place<ResetPoint>(new Vector3(20, 0, 0), 4);
@@ -59,7 +59,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J14_RepairStationRepairsTheCarWithAnAd()
+    public void RepairStationRepairsTheCarWithAnAd()
     {
         Place<RepairVehicle>(new Vector3(0, 0, 20), 4);
         var aiCar = scene.Add<RCC_CarControllerV3>("AI car");
@@ -73,7 +73,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J15_GasStationRefuelsAndTogglesThePauseButton()
+    public void GasStationRefuelsAndTogglesThePauseButton()
     {
         Place<GasStation>(new Vector3(0, 0, 20), 6);
         var ui = scene.Add<GasStationUI>("GasStationUI");
@@ -97,7 +97,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J16_HiddenWheelsGiveHintsByDistanceAndAreFoundAndSaved()
+    public void HiddenWheelsGiveHintsByDistanceAndAreFoundAndSaved()
     {
         var area = Place<HiddenItemArea>(new Vector3(0, 0, 60), 60);
         (area.farDistance, area.mediumDistance, area.closeDistance, area.itemFoundTriggerArea) = (30, 20, 10, 3);
@@ -121,7 +121,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J17_WheelsColourPreviewsAppliesForMoneyRevertsAndIsKept()
+    public void WheelsColourPreviewsAppliesForMoneyRevertsAndIsKept()
     {
         var menus = Menus();
         var changer = scene.Add<WheelsColorChanger>("WheelsColor", null, false);
@@ -159,7 +159,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void J18_BackNavigationReturnsToThePreviousMenu()
+    public void BackNavigationReturnsToThePreviousMenu()
     {
         var menus = Menus();
         var back = scene.Add<BackNavigation>("Back");
